@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MiniCore : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+    
+    void Update()
+    {
+        
+    }
+}
