@@ -41,7 +41,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour b in objects.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
             {
-                if (b.destroyed || !b.gameObject.activeInHierarchy || !when(b)) continue;
+                if (!b.gameObject.activeInHierarchy || !when(b)) continue;
                 mark?.Invoke(b);
                 Call(b, message);
             }
