@@ -1,7 +1,4 @@
-using System;
 using UnityEngine;
-using Vector3 = UnityEngine.Vector3;
-using Random = UnityEngine.Random;
 
 
 /// <summary>

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 
@@ -20,7 +19,7 @@ public class HallConnectPoint : MonoBehaviour
             connectedHallPart = Instantiate(newHall).GetComponent<HallPart>();
             connectedHallPart.transform.position = this.transform.position;
             // Integer Random.Range excludes the maximum, so only 0, 90 or 180 degrees are picked.
-            connectedHallPart.transform.rotation = this.transform.rotation * Quaternion.Euler(0f, 90*UnityEngine.Random.Range(0, 3), 0f);
+            connectedHallPart.transform.rotation = this.transform.rotation * Quaternion.Euler(0f, 90*Random.Range(0, 3), 0f);
             
 
             // Gets the current scan flag, so the walk treats it as visited until the next flip.

@@ -66,11 +66,3 @@ namespace UnityEngine.UI
         public Color color = Color.white;
     }
 }
-
-namespace UnityEngine.EventSystems
-{
-    // Only so that the namespace that GameMenuButtons names exists.
-    public class EventSystem : Behaviour
-    {
-    }
-}
