@@ -21,15 +21,15 @@ public class AltSpark2 : SparkDetector
         if (BigCoreManager.stage >= 2)
         {
             // Adds 2 charge per switch and toggles every odd-indexed switch, then tries to solve.
-            bool toTon = false;
+            bool toggle = false;
             for (int i = 0; i < minis.Length; i++)
             {
                 Player.Instance.sparkCharge += 2;
-                if (toTon)
+                if (toggle)
                 {
                     minis[i].onSpark();
                 }
-                toTon = !toTon;
+                toggle = !toggle;
             }
             onSpark();
         }

@@ -92,9 +92,9 @@ public class InfoPanel1 : InfoPanel
                     player.rb.velocity = player.rb.velocity.normalized * 10;
                     // Connect points are disabled before the manager is destroyed, because their
                     // Update spawns through HallManager.Instance.
-                    foreach (HallConnectPoint i in FindObjectsOfType<HallConnectPoint>())
+                    foreach (HallConnectPoint point in FindObjectsOfType<HallConnectPoint>())
                     {
-                        i.enabled = false;
+                        point.enabled = false;
                     }
                     Destroy(HallManager.Instance.gameObject);
                     viewierBlock.SetActive(false);
@@ -119,11 +119,11 @@ public class InfoPanel1 : InfoPanel
                 if (scaryCooldown<0)
                 {
                     
-                    Transform transform = Instantiate(scaryThingPrefab).transform;
+                    Transform scaryThing = Instantiate(scaryThingPrefab).transform;
                     Vector3 spawnOffset = Camera.main.transform.rotation * Quaternion.Euler(Random.Range(-85f, 85f), Random.Range(-85f, 85f), 0f) * Vector3.forward;
                     spawnOffset.Normalize();
                     spawnOffset *= Random.Range(26f, 28f);
-                    transform.position = Camera.main.transform.position + spawnOffset;
+                    scaryThing.position = Camera.main.transform.position + spawnOffset;
                     scaryCooldown = 0.4f;
                 }
                 

@@ -19,14 +19,14 @@ public class IntroScene : MonoBehaviour
         if (timeLeft<=.5f)
         {
             dockLight.material.SetColor("_EmissionColor", Color.green);
-            float timeLeft1 = 1f-Mathf.Clamp01(timeLeft * 2f);
-            door.transform.rotation = Quaternion.Euler(timeLeft1 * -102f, 0f, 0f);
+            float doorOpen = 1f-Mathf.Clamp01(timeLeft * 2f);
+            door.rotation = Quaternion.Euler(doorOpen * -102f, 0f, 0f);
         }
         
         if (timeLeft<2.5f && timeLeft>0.5f)
         {
-            float timeLeft1 = Mathf.Clamp01(timeLeft-1.5f);
-            player.transform.rotation = Quaternion.Euler(0, 180f * timeLeft1, 0);
+            float turn = Mathf.Clamp01(timeLeft-1.5f);
+            player.rotation = Quaternion.Euler(0, 180f * turn, 0);
             timeLeft -= Time.deltaTime/2f;
         }
         if (timeLeft<0)

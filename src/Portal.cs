@@ -54,11 +54,11 @@ public class Portal : MonoBehaviour
 
         // Every hall but the player's is told to drop, so new ones come from the swapped prefab
         // sets.
-        foreach (HallPart i in FindObjectsOfType<HallPart>())
+        foreach (HallPart hall in FindObjectsOfType<HallPart>())
         {
-            if (i != Player.Instance.currentHall)
+            if (hall != Player.Instance.currentHall)
             {
-                i.OnNotVisible();
+                hall.OnNotVisible();
             }
 
         }

@@ -8,17 +8,17 @@ public class PropSpawner : MonoBehaviour
     void Start()
     {
         // Integer Random.Range excludes Count, so any index can be picked; an empty list throws.
-        Transform transform = Instantiate(prefabs[Random.Range(0, prefabs.Count)]).transform;
-        transform.position = this.transform.position;
+        Transform spawned = Instantiate(prefabs[Random.Range(0, prefabs.Count)]).transform;
+        spawned.position = this.transform.position;
         if (randomRotation)
         {
-            transform.rotation = Random.rotation;
+            spawned.rotation = Random.rotation;
         }else
         {
-            transform.rotation = this.transform.rotation;
+            spawned.rotation = this.transform.rotation;
         }
 
-        PhysicsProp prop = transform.GetComponent<PhysicsProp>();
+        PhysicsProp prop = spawned.GetComponent<PhysicsProp>();
         if (prop!=null)
         {
             // Tied to the enclosing hall so the prop is removed with it.
